@@ -64,6 +64,8 @@ public class PauseControll : MonoBehaviour {
     }
 
 	public void Home(){
+		ball.GetComponent<GoalControll>().Resume();
+		SceneManager.LoadScene(0);
 	}
 
     /// <summary>
