@@ -201,9 +201,8 @@ public class Host
         string Sprite(Sprite s) => s == null ? "-" : s.name;
         string At(string name) => string.Format(CultureInfo.InvariantCulture, "{0:0.00},{1:0.00}", Find(name).transform.position.x, Find(name).transform.position.y);
         var buttons = new[] { "Music", "Sound", "Music2", "Sound2" }.Select(b => Sprite(Find(b).GetComponent<Button>().image.overrideSprite));
-        return "clock " + Find("Time").GetComponent<Text>().text
-            + " | score " + Find("ScoreL").GetComponent<Text>().text + "-" + Find("ScoreR").GetComponent<Text>().text
-            + " | count " + Find("Count").GetComponent<Text>().text
+        string Label(string name) => Find(name).GetComponent<Text>().text;
+        return "clock " + Label("Time") + " | score " + Label("ScoreL") + "-" + Label("ScoreR") + " | count " + Label("Count")
             + " | banners " + Sprite(Find("BannerL").GetComponent<SpriteRenderer>().sprite) + "/" + Sprite(Find("BannerR").GetComponent<SpriteRenderer>().sprite)
             + " | ball " + At("Ball") + " | paddles " + At("PlayerL") + " " + At("PlayerR")
             + " | option " + On(Find("Option")) + " | pause view " + On(Find("PauseView")) + " | pause button " + On(Find("PauseButton"))
