@@ -105,6 +105,7 @@ public class GoalControll : MonoBehaviour {
     {
         // Set first so that Update stops the goal countdown and later goals are ignored.
         isGameOver = true;
+        time_count.text = string.Empty;
         if (score_l > score_r)
         {
             goal_l.GetComponent<SpriteRenderer>().sprite = win;
@@ -145,6 +146,7 @@ public class GoalControll : MonoBehaviour {
         else
         {
             Time.timeScale = 1f;
+            interstitial.Destroy();
         }
     }
 
@@ -184,5 +186,6 @@ public class GoalControll : MonoBehaviour {
     public void HandleAdClosed(object sender, System.EventArgs args)
     {
         Time.timeScale = 1f;
+        interstitial.Destroy();
     }
 }

@@ -1,5 +1,5 @@
 // Stand-in for the Google Mobile Ads plug-in: no ad service is asked. An ad loads at once, and
-// Show counts the showing for the host and closes the ad at once.
+// Show counts the showing for the host and closes the ad at once. live counts the ads not destroyed.
 using System;
 
 namespace GoogleMobileAds.Api
@@ -11,15 +11,17 @@ namespace GoogleMobileAds.Api
 
     public class InterstitialAd
     {
-        public static int shown;
+        public static int shown, live;
         bool loaded;
         public event EventHandler<EventArgs> OnAdClosed;
 
-        public InterstitialAd(string adUnitId) { }
+        public InterstitialAd(string adUnitId) { live++; }
 
         public void LoadAd(AdRequest request) { loaded = true; }
 
         public bool IsLoaded() => loaded;
+
+        public void Destroy() { live--; }
 
         public void Show()
         {

@@ -1,3 +1,4 @@
+using GoogleMobileAds.Api;
 using UnityEngine;
 using Xunit;
 
@@ -21,9 +22,10 @@ public class GameTests
     [InlineData("enter Ball GoalL", "score 0-1", "banners lose/win")]
     public void EndOfMatchShowsTheResultAndIgnoresLaterGoals(string goal, string score, string banners)
     {
+        host.Do("wait 118");
         host.Do(goal);
-        var end = host.Do("wait 121");
-        Assert.Contains(banners, end);
+        var end = host.Do("wait 3");
+        Assert.Contains("count  | " + banners, end);
         Assert.Contains("option on | pause view off | pause button off", end);
         Assert.Contains(score, host.Do("enter Ball GoalL"));
         Assert.Contains(score, host.Do("enter Ball GoalR"));
@@ -97,7 +99,9 @@ public class GameTests
         host.Do("click sound");
         host.Do("enter Ball GoalL");
         host.Do("click pause");
+        int ads = InterstitialAd.live;
         var restarted = host.Do("click restart");
+        Assert.Equal(ads, InterstitialAd.live);
         Assert.Contains("clock 2:00 | score 0-0 | count  | banners -/-", restarted);
         Assert.Contains("time scale 1 | music off", restarted);
         Assert.Contains("ad shown", restarted);
