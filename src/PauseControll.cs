@@ -18,8 +18,8 @@ public class PauseControll : MonoBehaviour {
 	public void Start () {
         audio_music = GetComponent<AudioSource>();
         // Music starts unless "music" was stored as 0.
-        int bt_music = PlayerPrefs.GetInt("music", 1);
-        if (bt_music == 1)
+        int music = PlayerPrefs.GetInt("music", 1);
+        if (music == 1)
         {
             audio_music.Play();
         }
