@@ -25,8 +25,7 @@ public class L_Player : MonoBehaviour {
                 {
                     if (currentTouch.position.x < Screen.width / 2)
                     {
-                        Vector2 mov = currentTouch.deltaPosition;
-                        rb.AddForce(mov * speed);
+                        rb.AddForce(currentTouch.deltaPosition * speed);
                     }
                 }
             }

@@ -30,8 +30,7 @@ public class R_Player : MonoBehaviour {
                     // / 2 drives neither paddle.
                     if (currentTouch.position.x > Screen.width / 2)
                     {
-                        Vector2 mov2 = currentTouch.deltaPosition;
-                        rb.AddForce(mov2 * speed);
+                        rb.AddForce(currentTouch.deltaPosition * speed);
                     }
                 }
             }
